@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Runtime.CompilerServices;
+
+[System.Serializable]
+public class AudioSwitch : MonoBehaviour
+{
+	public virtual void Update()
+	{
+		if (AudioListener.volume != PlayerPrefs.GetInt("Sounds"))
+		{
+			AudioListener.volume = PlayerPrefs.GetInt("Sounds");
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
