@@ -48,7 +48,7 @@ public class MenuTests
     {
         Session.Start(0, NotFirstRun, ("AttemptsLeft", -1), ("CurrentLevel", 2));
         Assert.False(Session.Shows("Continue"));
-        Session.Start(0, NotFirstRun, ("AttemptsLeft", 2), ("CurrentLevel", 3));
+        Session.Start(0, NotFirstRun, ("AttemptsLeft", 2), ("CurrentLevel", 3), ("FirstPlayerColor", "Blue"));
         Session.Click("Continue");
         Host.Run(1.1f);
         Assert.Equal(1, PlayerPrefs.GetInt("DeathMatch"));
@@ -64,6 +64,8 @@ public class MenuTests
         Assert.Equal(4, PlayerPrefs.GetInt("Speed"));
         Assert.Single(Session.Find<NewMenu>().audio.played, c => c.name == "selectSound");
         Assert.Equal("toggleOn", Host.Screen.First(c => c.tooltip == "Speed5").texture);
+        Session.ToArena("One Player");
+        Assert.Equal(55.5f * 1.5f, BikeScript.bikeBaseMaximumSpeed);
     }
 
     [Fact]
@@ -83,6 +85,18 @@ public class MenuTests
         Assert.Equal(1f, AudioListener.volume);
         Session.Click("Done");
         Assert.True(Session.Shows("Quick Play"));
+
+        Host.LoadLevel(1);
+        Host.Run(0.1f);
+        var music = GameObject.FindWithTag("Music Player").audio;
+        Assert.True(music.isPlaying);
+        Assert.StartsWith("track", music.clip.name);
+        Host.LoadLevel(0);
+        Host.Frame();
+        Session.Click("Settings");
+        Session.Click("Music");
+        Host.Frame();
+        Assert.False(music.isPlaying);
     }
 
     [Fact]

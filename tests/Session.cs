@@ -49,14 +49,46 @@ static class Session
     public static T Find<T>() where T : Object => (T)Object.FindObjectsOfType(typeof(T)).FirstOrDefault();
     public static T[] FindAll<T>() where T : Object => Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 
-    // From the menu through the colour selection into the arena.
+    // From the menu through the colour selection into the arena, stopping at its first frame.
     public static void ToArena(string quickPlayButton, params string[] colourScreenClicks)
     {
         Click(quickPlayButton);
-        Host.Run(1.5f);
+        Host.Run(1.1f);
         foreach (var c in colourScreenClicks) Click(c);
         Click("Play");
-        Host.Run(1.5f);
-        Assert.Equal(1, Host.Level);
+        Assert.True(RunUntil(() => Host.Level == 1, 2));
+    }
+
+    // Runs frames until the condition holds, for at most that many seconds; false if it never did.
+    // A player steering `bike` presses `turn` whenever a wall is close ahead.
+    public static bool RunUntil(Func<bool> condition, float seconds, BikeScript bike = null, string turn = null)
+    {
+        for (int i = 0; i < seconds * 60; i++)
+        {
+            if (condition()) return true;
+            if (bike && bike.FrontObstacleDistance() < 10) Host.Press(turn);
+            else Host.Frame();
+        }
+        return condition();
+    }
+
+    public static BikeScript Bike(string name) => FindAll<BikeScript>().FirstOrDefault(b => b.bikeName == name);
+    public static ScoreManager Score(string name) => FindAll<ScoreManager>().First(s => s.target.bikeName == name);
+    public static CameraScript Camera(string name) => FindAll<CameraScript>().First(c => c.target.GetComponent<BikeScript>().bikeName == name);
+
+    // Two humans, Pink (player one) and Green, with the AI bots off, at the arena's first frame.
+    public static void TwoHumanArena(params (string, object)[] prefs)
+    {
+        Start(0, prefs.Append(("FirstRunCheck_1", 1)).ToArray());
+        ToArena("Two Players", "aiOff");
+    }
+
+    // Pink turns left once the start show is over and rides into the arena wall while Green rides
+    // straight on; returns at the end of the crash frame.
+    public static void PinkRidesIntoTheWall()
+    {
+        Host.Run(2);
+        Host.Press("P1Left");
+        Assert.True(RunUntil(() => !Bike("Pink"), 10));
     }
 }

@@ -552,7 +552,7 @@ public class GameModerator : MonoBehaviour
             ScoreManager scoreManager = ((Component) manager).GetComponent("ScoreManager") as ScoreManager;
             if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(bikeScript, scoreManager.target))
             {
-                scoreManager.OponentCrashed();
+                scoreManager.StartCoroutine(scoreManager.OponentCrashed());
             }
             else
             {

@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Runtime.CompilerServices;
+
+[System.Serializable]
+public class AIPlayer : MonoBehaviour
+{
+	public AudioSource scream;
+
+	public virtual void Start()
+	{
+		// Same draw as Loader.RandomScream: 0 and 1 share the first driver, so all four get bikes
+		float randomVal = UnityEngine.Random.value;
+		int driver = (int)(4f * randomVal + 0.5f);
+		if (driver <= 1)
+			gameObject.AddComponent(typeof(SimpleAiDriver));
+		else if (driver == 2)
+			gameObject.AddComponent(typeof(RandomTurnAiDriver));
+		else if (driver == 3)
+			gameObject.AddComponent(typeof(CautiousAiDriver));
+		else
+			gameObject.AddComponent(typeof(JumpingAiDriver));
+	}
+
+	public virtual void OnTriggerEnter()
+	{
+		if (PlayerPrefs.GetInt("Screams") != 0)
+			scream.Play();
+	}
+
+	public virtual void Main()
+	{
+	}
+}
