@@ -139,7 +139,7 @@ public class ArenaTests
         Assert.Equal("winSound", moderator.audio.played.Single().name);
         Assert.Equal(404, Host.Screen.Single(c => c.texture == "winTexture").rect.y);
         Assert.True(green.Powered());
-        Assert.True(Session.RunUntil(() => !green.Powered(), 8, green, "P2Left"));
+        Assert.True(Session.RunUntil(() => !green.Powered(), 8, green, "P2"));
         Assert.True(green);
         Assert.Equal("powerDownSound", green.audioSource.played.Last().name);
 

@@ -60,13 +60,14 @@ static class Session
     }
 
     // Runs frames until the condition holds, for at most that many seconds; false if it never did.
-    // A player steering `bike` presses `turn` whenever a wall is close ahead.
-    public static bool RunUntil(Func<bool> condition, float seconds, BikeScript bike = null, string turn = null)
+    // A player ("P1" or "P2") steering `bike` turns to the side with more room when a wall is near.
+    public static bool RunUntil(Func<bool> condition, float seconds, BikeScript bike = null, string player = "P1")
     {
         for (int i = 0; i < seconds * 60; i++)
         {
             if (condition()) return true;
-            if (bike && bike.FrontObstacleDistance() < 10) Host.Press(turn);
+            if (bike && bike.FrontObstacleDistance() < 6 && Time.time > 2)
+                Host.Press(player + (bike.LeftObstacleDistance() > bike.RightObstacleDistance() ? "Left" : "Right"));
             else Host.Frame();
         }
         return condition();
