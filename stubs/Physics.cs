@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger;
-        public bool enabled { get; set; } = true;
     }
 
     public class BoxCollider : Collider
@@ -50,14 +49,14 @@ namespace UnityEngine
             touching.Clear();
         }
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            if (ignore) { ignored.Add((layer1, layer2)); ignored.Add((layer2, layer1)); }
-            else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
+            ignored.Add((layer1, layer2));
+            ignored.Add((layer2, layer1));
         }
 
         static List<BoxCollider> Colliders() =>
-            Engine.Live().SelectMany(g => g.components).OfType<BoxCollider>().Where(c => c.enabled && !c.destroyed).ToList();
+            Engine.Live().SelectMany(g => g.components).OfType<BoxCollider>().Where(c => !c.destroyed).ToList();
 
         // Distance along the unit direction to the box, or null; a ray that starts inside or on it misses.
         static float? Hit(BoxCollider c, Vector3 origin, Vector3 dir)

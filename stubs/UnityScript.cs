@@ -12,11 +12,7 @@ namespace UnityScript.Lang
         readonly List<object> items = new List<object>();
 
         public int length => items.Count;
-        public object this[int index]
-        {
-            get => items[index];
-            set => items[index] = value;
-        }
+        public object this[int index] => items[index];
 
         public void Add(object value) => items.Add(value);
         public void RemoveAt(int index) => items.RemoveAt(index);

@@ -114,7 +114,8 @@ public class TournamentAndAiTests
         Assert.Equal(30f, Mathf.Sqrt(position.x * position.x + position.z * position.z), 2);
         Assert.True((position - start).magnitude > 10);
         Vector3 toCentre = (moderator.CenterOfAttention() - position).normalized;
-        Assert.True(Vector3.Dot(toCentre, camera.transform.TransformDirection(Vector3.forward)) > 0.9f);
+        Vector3 forward = camera.transform.TransformDirection(Vector3.forward);
+        Assert.True(toCentre.x * forward.x + toCentre.y * forward.y + toCentre.z * forward.z > 0.9f);
 
         Session.Click("Restart");
         Assert.Equal(3, Host.Level);
