@@ -43,7 +43,6 @@ static class Session
     }
 
     public static bool Shows(string text) => Host.Screen.Any(c => c.text == text || c.tooltip == text);
-    public static bool ShowsTexture(string texture) => Host.Screen.Any(c => c.texture == texture);
     public static DrawnControl Drawn(string startOfText) => Host.Screen.FirstOrDefault(c => c.text.StartsWith(startOfText));
 
     public static T Find<T>() where T : Object => (T)Object.FindObjectsOfType(typeof(T)).FirstOrDefault();
