@@ -5,6 +5,9 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
+// The stand-in engine is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // Starts a level as the example builds it, with fresh prefs, and acts as the user does.
 static class Session
 {
