@@ -56,7 +56,7 @@ namespace UnityEngine
         }
 
         static List<BoxCollider> Colliders() =>
-            Engine.Live().SelectMany(g => g.components).OfType<BoxCollider>().Where(c => !c.destroyed).ToList();
+            Engine.Live().SelectMany(g => g.components).OfType<BoxCollider>().ToList();
 
         // Distance along the unit direction to the box, or null; a ray that starts inside or on it misses.
         static float? Hit(BoxCollider c, Vector3 origin, Vector3 dir)

@@ -26,7 +26,7 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public Material material { get; set; } = new Material();
 
-        internal override void Cloned() => material = material == null ? null : new Material(material);
+        internal override void Cloned() => material = new Material(material);
     }
 
     public class LineRenderer : Renderer
