@@ -25,6 +25,10 @@ public class ArenaTests
         Assert.Equal(new[] { "Blue", "Green" }, Session.FindAll<CameraScript>().Select(c => c.target.GetComponent<BikeScript>().bikeName).OrderBy(n => n));
         Assert.Equal(new[] { "Blue", "Green" }, Session.FindAll<ScoreManager>().Select(s => s.target.bikeName).OrderBy(n => n));
         Assert.Equal(55.5f, BikeScript.bikeBaseMaximumSpeed);
+
+        // With no jump speed saved, every bike keeps the default one.
+        Session.Start(1, ("Humans", 1), ("AIs", 1), ("FirstPlayerColor", "Pink"), ("FirstPlayerJump", 3));
+        Assert.All(Session.FindAll<BikeScript>(), b => Assert.Equal(27.2f, b.JumpingSpeed(), 3));
     }
 
     [Fact]

@@ -24,8 +24,9 @@ public class TournamentAndAiTests
         Assert.All(ais, a => Assert.True(a));
         Assert.All(ais.Zip(headings), p => Assert.NotEqual(p.Second, p.First.transform.rotation));
 
+        // Riding into two walls at once starts the same scream twice.
         Assert.True(Session.RunUntil(() => ais.Any(a => !a), 30));
-        Assert.StartsWith("scream", ais.First(a => !a).scream.played.Single().name);
+        Assert.StartsWith("scream", ais.First(a => !a).scream.played.Distinct().Single().name);
 
         Session.Start(0, ("FirstRunCheck_1", 1));
         Session.Click("Settings");
@@ -70,6 +71,8 @@ public class TournamentAndAiTests
         Assert.True(pink);
         Assert.True(Session.RunUntil(() => Session.Shows("You Win"), 10, pink));
         Assert.False(Session.Shows("Next Level"));
+        Assert.Contains(Host.Screen, c => c.texture == "winTexture");
+        Assert.DoesNotContain(Host.Screen, c => c.texture == "looseTexture");
         Assert.Equal(6, PlayerPrefs.GetInt("CurrentLevel"));
         Session.Click("You Win");
         Assert.Equal(0, Host.Level);

@@ -8,9 +8,9 @@ public class AIPlayer : MonoBehaviour
 
 	public virtual void Start()
 	{
-		// Same draw as Loader.RandomScream: 0 and 1 share the first driver, so all four get bikes
+		// Same draw as Loader.RandomScream: each driver gets a quarter of the values
 		float randomVal = UnityEngine.Random.value;
-		int driver = (int)(4f * randomVal + 0.5f);
+		int driver = (int)Mathf.Ceil(4f * randomVal);
 		if (driver <= 1)
 			gameObject.AddComponent(typeof(SimpleAiDriver));
 		else if (driver == 2)

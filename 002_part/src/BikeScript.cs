@@ -170,12 +170,12 @@ public class BikeScript : MonoBehaviour {
 
     /// <summary>
     /// maxJumpHeight must be set before SetJumpingSpeed, which divides by it to get gravity.
-    /// PlayerPrefs.GetFloat returns 0 for an absent key, so the stored value replaces the 27.2
-    /// default whenever Awake runs.
+    /// The stored value replaces the 27.2 default whenever Awake runs; an absent key keeps the
+    /// default.
     /// </summary>
     public virtual void  Awake (){
 		maxJumpHeight = System.Convert.ToSingle(WallScript.wallHeight) * 1.4f;
-        SetJumpingSpeed(PlayerPrefs.GetFloat("JumpSpeed"));
+        SetJumpingSpeed(PlayerPrefs.GetFloat("JumpSpeed", jumpingSpeed));
 		
 		// Each bolt spawns at a rear corner and is parented to the bike so it rides along; its
 		// target starts at the bike centre until UpdateAcceleration re-aims it.
@@ -700,7 +700,7 @@ public class BikeScript : MonoBehaviour {
     }
 
     public static float Height(){
-        return bikeBoxSizeZ * bikeScaleZ;
+        return bikeBoxSizeY * bikeScaleY;
     }
 
     public static float Width(){

@@ -36,7 +36,7 @@ public class Explosion : MonoBehaviour
 
     private AudioClip RandomSound()
     {
-        int index = (int) ((UnityEngine.Random.value * 5f) + 0.5f);
+        int index = (int) Mathf.Ceil(UnityEngine.Random.value * 5f);
         Debug.Log("Playing explosion " + index);
         switch (index)
         {

@@ -425,7 +425,7 @@ public class GameModerator : MonoBehaviour
             Rect textArea = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)(((UnityEngine.Screen.height / 2) - 0x80) - 20), (float)0x200, (float)0x80);
             Rect backgroundArea = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)(((UnityEngine.Screen.height / 2) - 0x80) - 20), (float)0x200, (float)170);
             UnityEngine.GUI.DrawTexture(backgroundArea, this.backgroundTexture);
-            UnityEngine.GUI.DrawTexture(textArea, this.looseTexture);
+            UnityEngine.GUI.DrawTexture(textArea, this.winTexture);
             if (UnityEngine.GUI.Button(position, "You Win"))
             {
                 this.LoadMenu();

@@ -202,7 +202,7 @@ public class Loader : MonoBehaviour
     {
         float num = (float)jumpLevel;
         num *= 0.33333334f;
-        return PlayerPrefs.GetFloat("JumpSpeed") * num;
+        return PlayerPrefs.GetFloat("JumpSpeed", 27.2f) * num;
     }
 
     public virtual void Update()
@@ -276,7 +276,7 @@ public class Loader : MonoBehaviour
     private AudioClip RandomScream()
     {
         float value = UnityEngine.Random.value;
-        int num = checked((int)(11f * value + 0.5f));
+        int num = checked((int)Mathf.Ceil(11f * value));
         UnityEngine.Debug.Log(num);
         int num2 = num;
         AudioClip result;
