@@ -334,7 +334,7 @@ public class CameraScript : MonoBehaviour
 			scoreRect = new Rect(672, Screen.height - camera.pixelHeight - camera.pixelRect.y + 26, 138, 46);
 
 			GUI.Label(scoreTextRect, "Score");
-			GUI.Label(scoreRect, score.ToString("#,#"));
+			GUI.Label(scoreRect, score.ToString("#,0"));
 		}
 		else
 		{

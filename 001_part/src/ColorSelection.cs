@@ -383,6 +383,7 @@ public class ColorSelection : MonoBehaviour
 				yield return null;
 			}
 			Application.LoadLevel(0);
+			yield break;
 		}
 		GUI.skin.button.normal.background = rightButton;
 		if (GUI.Button(playButton, "Play")) {

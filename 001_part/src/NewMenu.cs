@@ -228,7 +228,7 @@ public class NewMenu : MonoBehaviour {
 		
 		GUI.Label(quickPlayLabel, "Quick Play");
 		GUI.skin.box.normal.textColor = new Color(1, 1, 0);
-		GUI.Box(quickPlayScore, "Top Score: " + (PlayerPrefs.GetFloat("HighScore")).ToString("#,#"));
+		GUI.Box(quickPlayScore, "Top Score: " + (PlayerPrefs.GetFloat("HighScore")).ToString("#,0"));
 		if(GUI.Button(onePlayerButton, new GUIContent("One Player", "Button One Player"))) {
 			audio.Play();
 			
@@ -241,6 +241,7 @@ public class NewMenu : MonoBehaviour {
 				yield return null;
 			
 			Application.LoadLevel(2);
+			yield break;
 		}
 		if(GUI.Button(twoPlayerButton, new GUIContent("Two Players", "Button Two Player"))) {
 			audio.Play();
@@ -263,7 +264,7 @@ public class NewMenu : MonoBehaviour {
 		GUI.skin.button.fontSize = 24;
 		
 		GUI.Label(tournamentLabel, "Tournament");
-		GUI.Box(tournamentScore, "Top Score: " + (PlayerPrefs.GetFloat("DeathmatchHighscore")).ToString("#,#"));
+		GUI.Box(tournamentScore, "Top Score: " + (PlayerPrefs.GetFloat("DeathmatchHighscore")).ToString("#,0"));
 		if(GUI.Button(newButton, new GUIContent("New Game", "Button New"))) {
 			audio.Play();
 			
@@ -274,6 +275,7 @@ public class NewMenu : MonoBehaviour {
 				yield return null;
 			
 			Application.LoadLevel(2);
+			yield break;
 		}
 		if(canContinue) {
 			if(GUI.Button(continueButton, new GUIContent("Continue", "Button Continue"))) {
@@ -441,7 +443,7 @@ public class NewMenu : MonoBehaviour {
 		GUI.Label(titleLabel, "Credits");
 		GUI.Label(new Rect(halfButtonGap, Screen.height/10 + mainButtonHeight + 4*halfButtonGap, Screen.width, 1), "");
 		
-		Color temp = GUI.skin.label.normal.textColor;
+		Color temp = GUI.skin.box.normal.textColor;
 		GUI.skin.box.normal.textColor = new Color(0, 2f/3f, 1);
 		GUI.Box(creditsBox, "Produced by Belvavia Games \n" +
 			" \n " +
@@ -485,8 +487,10 @@ public class NewMenu : MonoBehaviour {
 		GUI.Label(new Rect(halfButtonGap, Screen.height/10 + mainButtonHeight + 4*halfButtonGap, Screen.width, 1), "");
 		
 		Color textColor = GUI.skin.button.normal.textColor;
+		float textAlpha = textColor.a;
+		Texture2D buttonBackground = GUI.skin.button.normal.background;
 		
-		Color temp = GUI.skin.label.normal.textColor;
+		Color temp = GUI.skin.box.normal.textColor;
 		GUI.skin.box.normal.textColor = new Color(0, 2f/3f, 1);
 		GUI.Box(text1, "SURVIVAL is the name of the game. " +
 			"Avoid walls while trying to make your opponents crash into them. " +
@@ -540,8 +544,8 @@ public class NewMenu : MonoBehaviour {
 		if(GUI.Button(new Rect((5*Screen.width)/6 - mediumButtonWidth/2, Screen.height/2 - mediumButtonHeight, mediumButtonWidth, mediumButtonHeight), new GUIContent("Tricks", "Tricks")))
 			page = 2;
 		
-		GUI.skin.button.normal.background = normalTexture;
-		textColor.a = 0.5f;
+		GUI.skin.button.normal.background = buttonBackground;
+		textColor.a = textAlpha;
 		GUI.skin.button.normal.textColor = textColor;
 		
 		//if tab1
