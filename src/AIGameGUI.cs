@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Runtime.CompilerServices;
 
 [System.Serializable]
 public class AIGameGUI : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using System.Runtime.CompilerServices;
 
 [System.Serializable]
 public class BikeSound : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using System.Runtime.CompilerServices;
 using Boo.Lang.Runtime;
 using Object = UnityEngine.Object;
 
