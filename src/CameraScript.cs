@@ -221,10 +221,9 @@ public class CameraScript : MonoBehaviour
 	{
 		if (transform.position.y < deathCameraAltitude)
 		{
-			float num = transform.position.y + Time.deltaTime;
-			Vector3 vector3_2 = transform.position;
-			vector3_2.y = num;
-			transform.position = vector3_2;
+			Vector3 position = transform.position;
+			position.y += Time.deltaTime;
+			transform.position = position;
 		}
 	}
 
@@ -254,10 +253,9 @@ public class CameraScript : MonoBehaviour
 				blackTextureAlpha = 1;
 			}
 
-			float num1 = blackTextureAlpha * 0.75f;
-			Color c1 = GUI.color;
-			c1.a = num1;
-			GUI.color = c1;
+			Color color = GUI.color;
+			color.a = blackTextureAlpha * 0.75f;
+			GUI.color = color;
 			GUI.DrawTexture(new Rect(0.0f, Screen.height - camera.pixelHeight - camera.pixelRect.y, Screen.width, Screen.height / 2), blackTexture);
 		}
 	}

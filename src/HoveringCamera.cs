@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -21,29 +20,24 @@ public class HoveringCamera : MonoBehaviour
     public virtual void Start()
     {
         transform.position = new Vector3(radius * Mathf.Sqrt(0.5f), altitude, radius * Mathf.Sqrt(0.5f));
-        transform.LookAt(default(Vector3));
+        transform.LookAt(Vector3.zero);
     }
 
     public virtual void Update()
     {
-        var num = transform.position.x;
-        var num2 = transform.position.z;
-        var x = (Mathf.Cos(Time.deltaTime * rotationSpeed) * num) -
-                (Mathf.Sin(Time.deltaTime * rotationSpeed) * num2);
-        var z = (Mathf.Sin(Time.deltaTime * rotationSpeed) * num) +
-                (Mathf.Cos(Time.deltaTime * rotationSpeed) * num2);
+        var oldX = transform.position.x;
+        var oldZ = transform.position.z;
+        var x = (Mathf.Cos(Time.deltaTime * rotationSpeed) * oldX) -
+                (Mathf.Sin(Time.deltaTime * rotationSpeed) * oldZ);
+        var z = (Mathf.Sin(Time.deltaTime * rotationSpeed) * oldX) +
+                (Mathf.Cos(Time.deltaTime * rotationSpeed) * oldZ);
         transform.position = transform.position with {
-            x = x
-        };
-        transform.position = transform.position with {
+            x = x,
             z = z
         };
-        dynamic gameObject = GameObject.Find("Moderator").GetComponent("GameModerator");
-        Quaternion b = Quaternion.LookRotation(
-            (Vector3)RuntimeServices.InvokeBinaryOperator(
-                "op_Subtraction", gameObject.CenterOfAttention(), transform.position));
-        var rotation = transform.rotation;
-        transform.rotation = Quaternion.Slerp(rotation, b, Time.deltaTime);
+        var moderator = (GameModerator)GameObject.Find("Moderator").GetComponent("GameModerator");
+        Quaternion towardsCentre = Quaternion.LookRotation(moderator.CenterOfAttention() - transform.position);
+        transform.rotation = Quaternion.Slerp(transform.rotation, towardsCentre, Time.deltaTime);
     }
 
     public virtual void Main() { }

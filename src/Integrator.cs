@@ -9,24 +9,24 @@ public class Integrator : MonoBehaviour
     [DuckTyped()]
     public static object IntegrateRK(object integrand, object initialPoint, float timeStep)
     {
-        object val = RuntimeServices.InvokeCallable(integrand, new object[] { initialPoint });
-        object obj = RuntimeServices.InvokeBinaryOperator("op_Addition", initialPoint,
-            RuntimeServices.InvokeBinaryOperator("op_Multiply", val, timeStep / 2f));
-        object val2 = RuntimeServices.InvokeCallable(integrand, new object[] { obj });
-        object obj2 = RuntimeServices.InvokeBinaryOperator("op_Addition", initialPoint,
-            RuntimeServices.InvokeBinaryOperator("op_Multiply", val2, timeStep / 2f));
-        object val3 = RuntimeServices.InvokeCallable(integrand, new object[] { obj2 });
-        object obj3 = RuntimeServices.InvokeBinaryOperator("op_Addition", initialPoint,
-            RuntimeServices.InvokeBinaryOperator("op_Multiply", val3, timeStep));
-        object val4 = RuntimeServices.InvokeCallable(integrand, new object[] { obj3 });
-        float num = timeStep / 6f;
-        object sum = RuntimeServices.InvokeBinaryOperator("op_Addition", val,
-            RuntimeServices.InvokeBinaryOperator("op_Multiply", val2, 2));
+        object k1 = RuntimeServices.InvokeCallable(integrand, new object[] { initialPoint });
+        object firstMidpoint = RuntimeServices.InvokeBinaryOperator("op_Addition", initialPoint,
+            RuntimeServices.InvokeBinaryOperator("op_Multiply", k1, timeStep / 2f));
+        object k2 = RuntimeServices.InvokeCallable(integrand, new object[] { firstMidpoint });
+        object secondMidpoint = RuntimeServices.InvokeBinaryOperator("op_Addition", initialPoint,
+            RuntimeServices.InvokeBinaryOperator("op_Multiply", k2, timeStep / 2f));
+        object k3 = RuntimeServices.InvokeCallable(integrand, new object[] { secondMidpoint });
+        object endpoint = RuntimeServices.InvokeBinaryOperator("op_Addition", initialPoint,
+            RuntimeServices.InvokeBinaryOperator("op_Multiply", k3, timeStep));
+        object k4 = RuntimeServices.InvokeCallable(integrand, new object[] { endpoint });
+        float sixthStep = timeStep / 6f;
+        object sum = RuntimeServices.InvokeBinaryOperator("op_Addition", k1,
+            RuntimeServices.InvokeBinaryOperator("op_Multiply", k2, 2));
         sum = RuntimeServices.InvokeBinaryOperator("op_Addition", sum,
-            RuntimeServices.InvokeBinaryOperator("op_Multiply", val3, 2));
-        sum = RuntimeServices.InvokeBinaryOperator("op_Addition", sum, val4);
+            RuntimeServices.InvokeBinaryOperator("op_Multiply", k3, 2));
+        sum = RuntimeServices.InvokeBinaryOperator("op_Addition", sum, k4);
         return RuntimeServices.InvokeBinaryOperator("op_Addition", initialPoint,
-            RuntimeServices.InvokeBinaryOperator("op_Multiply", sum, num));
+            RuntimeServices.InvokeBinaryOperator("op_Multiply", sum, sixthStep));
     }
 
     public virtual void Main() { }

@@ -12,13 +12,12 @@ public class MusicPlayer : MonoBehaviour
 
     public virtual void Update()
     {
-        var musicPlayer = this;
         if (PlayerPrefs.GetInt("Music") == 0 && audio.isPlaying) {
             audio.Stop();
         }
 
         if (PlayerPrefs.GetInt("Music") != 0 && !audio.isPlaying) {
-            musicPlayer.ChooseTrack();
+            ChooseTrack();
             audio.Play();
         }
     }

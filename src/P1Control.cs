@@ -15,7 +15,7 @@ public class P1Control : MonoBehaviour
 
     public virtual void Start()
     {
-        bikeScript = ((Component) this).GetComponent("BikeScript");
+        bikeScript = GetComponent("BikeScript");
     }
 
     public virtual void Update()
@@ -49,7 +49,7 @@ public class P1Control : MonoBehaviour
             this.rightControl = true;
             UnityRuntimeServices.Invoke(this.bikeScript, "TurnRight", new object[0], typeof(MonoBehaviour));
         }
-        if (!(Input.GetAxis("P1Jump") == 0))
+        if (Input.GetAxis("P1Jump") != 0)
         {
             UnityRuntimeServices.Invoke(this.bikeScript, "Jump", new object[0], typeof(MonoBehaviour));
         }

@@ -9,7 +9,7 @@ public class SpawnPoint : MonoBehaviour
     public virtual void OnDrawGizmos()
     {
         Gizmos.color = Color.green;
-        Gizmos.DrawWireCube(((Component) this).transform.position, new Vector3(1.0f, 1.0f, 1.0f));
+        Gizmos.DrawWireCube(transform.position, Vector3.one);
     }
 
     public virtual void Main()

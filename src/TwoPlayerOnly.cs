@@ -8,9 +8,9 @@ public class TwoPlayerOnly : MonoBehaviour
 
     public virtual void Start()
     {
-        if (!(PlayerPrefs.GetInt("Humans") == 2))
+        if (PlayerPrefs.GetInt("Humans") != 2)
         {
-            Object.Destroy((Object) ((Component) this).gameObject);
+            Object.Destroy(gameObject);
         }
     }
 
