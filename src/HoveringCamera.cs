@@ -25,12 +25,12 @@ public class HoveringCamera : MonoBehaviour
 
     public virtual void Update()
     {
-        var oldX = transform.position.x;
-        var oldZ = transform.position.z;
-        var x = (Mathf.Cos(Time.deltaTime * rotationSpeed) * oldX) -
-                (Mathf.Sin(Time.deltaTime * rotationSpeed) * oldZ);
-        var z = (Mathf.Sin(Time.deltaTime * rotationSpeed) * oldX) +
-                (Mathf.Cos(Time.deltaTime * rotationSpeed) * oldZ);
+        var num = transform.position.x;
+        var num2 = transform.position.z;
+        var x = (Mathf.Cos(Time.deltaTime * rotationSpeed) * num) -
+                (Mathf.Sin(Time.deltaTime * rotationSpeed) * num2);
+        var z = (Mathf.Sin(Time.deltaTime * rotationSpeed) * num) +
+                (Mathf.Cos(Time.deltaTime * rotationSpeed) * num2);
         transform.position = transform.position with {
             x = x,
             z = z
