@@ -25,12 +25,12 @@ public class WallScript : MonoBehaviour
 
 	public virtual void Start()
 	{
-		initialPosition = ((Component)this).transform.position;
+		initialPosition = transform.position;
 		ghostRenderer.SetPosition(0, initialPosition);
 		ghostRenderer.SetPosition(1, initialPosition);
-		ghostRenderer.material = ((Component)this).renderer.material;
-		((Component)this).transform.localScale = new Vector3(wallThickness, RuntimeServices.UnboxSingle(wallHeight), 0.5f * wallThickness);
-		((Component)this).transform.Translate(0f, RuntimeServices.UnboxSingle(wallVerticalOffset), -0.25f * wallThickness);
+		ghostRenderer.material = renderer.material;
+		transform.localScale = new Vector3(wallThickness, RuntimeServices.UnboxSingle(wallHeight), 0.5f * wallThickness);
+		transform.Translate(0f, RuntimeServices.UnboxSingle(wallVerticalOffset), -0.25f * wallThickness);
 		fade = false;
 	}
 
@@ -38,16 +38,13 @@ public class WallScript : MonoBehaviour
 	{
 		if (fade)
 		{
-			float num = ((Component)this).transform.position.y - Time.deltaTime * fadeSpeed;
-			Vector3 position = ((Component)this).transform.position;
-			float y;
-			position.y = y = num;
-			Vector3 position2;
-			((Component)this).transform.position = position2 = position;
-			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", ((Component)this).transform.position.y, RuntimeServices.InvokeUnaryOperator("op_UnaryNegation", WallScript.wallHeight))))
+			Vector3 position = transform.position;
+			position.y -= Time.deltaTime * fadeSpeed;
+			transform.position = position;
+			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", transform.position.y, RuntimeServices.InvokeUnaryOperator("op_UnaryNegation", wallHeight))))
 			{
 				UnityEngine.Object.Destroy(ghost);
-				UnityEngine.Object.Destroy(((Component)this).gameObject);
+				UnityEngine.Object.Destroy(gameObject);
 			}
 		}
 	}
@@ -59,21 +56,18 @@ public class WallScript : MonoBehaviour
 
 	public virtual void ChangeLength(object amount)
 	{
-		object obj = RuntimeServices.InvokeBinaryOperator("op_Addition", ((Component)this).transform.localScale.z, amount);
-		object obj2 = obj;
-		Vector3 localScale = ((Component)this).transform.localScale;
-		float z;
-		localScale.z = z = RuntimeServices.UnboxSingle(obj2);
-		Vector3 localScale2;
-		((Component)this).transform.localScale = localScale2 = localScale;
-		((Component)this).transform.Translate(0f, 0f, RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Division", amount, (object)2)));
-		obj2 = RuntimeServices.InvokeBinaryOperator("op_Multiply", obj, ((Component)this).transform.TransformDirection(new Vector3(0f, 0f, 1f)));
-		ghostRenderer.SetPosition(1, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", initialPosition, obj2));
+		object length = RuntimeServices.InvokeBinaryOperator("op_Addition", transform.localScale.z, amount);
+		Vector3 localScale = transform.localScale;
+		localScale.z = RuntimeServices.UnboxSingle(length);
+		transform.localScale = localScale;
+		transform.Translate(0f, 0f, RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Division", amount, 2)));
+		object span = RuntimeServices.InvokeBinaryOperator("op_Multiply", length, transform.TransformDirection(Vector3.forward));
+		ghostRenderer.SetPosition(1, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", initialPosition, span));
 	}
 
 	public virtual void SetToWallLayer()
 	{
-		((Component)this).gameObject.layer = 8;
+		gameObject.layer = 8;
 		base.enabled = false;
 	}
 
