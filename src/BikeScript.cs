@@ -270,23 +270,23 @@ public class BikeScript : MonoBehaviour {
 	public virtual void  Update (){
 		UpdateAcceleration();
 		speed = IntegrateSpeed(Time.deltaTime);
-		// This holds the distance covered this frame; the bike, the current wall length and
-		// distanceSinceLastTurn all grow by it.
-		float acceleration=speed*(Time.deltaTime);
-		this.transform.Translate(forwardVector*acceleration);
+		// The bike, the current wall length and distanceSinceLastTurn all grow by the distance
+		// covered this frame.
+		float distance=speed*(Time.deltaTime);
+		this.transform.Translate(forwardVector*distance);
 		
 		// The wall is stretched in both branches; a jump only adds the vertical update.
 		if(!jumping){
 			WallScript wallScript= currentWall.GetComponent("WallScript") as WallScript;	
-			wallScript.ChangeLength(acceleration);
+			wallScript.ChangeLength(distance);
 		}
 		else if(jumping){
 			WallScript wallScript = currentWall.GetComponent("WallScript") as WallScript;	
-			wallScript.ChangeLength(acceleration);
+			wallScript.ChangeLength(distance);
 			JumpUpdate();
 		}
         //Movement management
-        distanceSinceLastTurn+= acceleration;
+        distanceSinceLastTurn+= distance;
     }
 	
 	/// <summary>
@@ -294,8 +294,8 @@ public class BikeScript : MonoBehaviour {
 	/// is detected once the height reaches zero or below.
 	/// </summary>
 	public virtual void  JumpUpdate (){
-        float tempTime = Time.deltaTime;
-        jumpingHeight += verticalSpeed * tempTime + tempTime * tempTime * (bikeGravity / 2);
+        float deltaTime = Time.deltaTime;
+        jumpingHeight += verticalSpeed * deltaTime + deltaTime * deltaTime * (bikeGravity / 2);
 
         // Landing snaps the bike back to the height it had in Start and clears all jump state, so
         // Jump can fire again.
@@ -305,18 +305,16 @@ public class BikeScript : MonoBehaviour {
             verticalSpeed = 0;
 
 			// set bike on the ground
-			var tempHeight  = originalHeight;
-			var tempHeight2  = transform.position;
-			tempHeight2.y  = tempHeight;
-			transform.position  = tempHeight2;
+			var position  = transform.position;
+			position.y  = originalHeight;
+			transform.position  = position;
         }
         else{
-			verticalSpeed += bikeGravity * tempTime;
+			verticalSpeed += bikeGravity * deltaTime;
 		
-			var tempHeight3  = originalHeight + jumpingHeight;
-			var tempTransform  = transform.position;
-			tempTransform.y  = tempHeight3;
-			transform.position  = tempTransform;
+			var position  = transform.position;
+			position.y  = originalHeight + jumpingHeight;
+			transform.position  = position;
 
         }		
 	}
@@ -524,9 +522,8 @@ public class BikeScript : MonoBehaviour {
 			
 
 			// Create the explosion
-			Explosion explosBike  = GameObject.Instantiate(explosion, this.transform.position, this.transform.rotation) as Explosion;
-			explosBike.renderer.material.SetColor("_TintColor", BikeColor());
-			Explosion explosionScript  = explosBike.GetComponent(typeof(Explosion)) as Explosion;
+			Explosion explosionScript  = GameObject.Instantiate(explosion, this.transform.position, this.transform.rotation) as Explosion;
+			explosionScript.renderer.material.SetColor("_TintColor", BikeColor());
 	        explosionScript.movingVelocity = BikeForwardDirection()*speed;	
 	        SendDeathMessage();
 			Destroy(gameObject);
@@ -769,16 +766,16 @@ public class BikeScript : MonoBehaviour {
             bikeAcceleration = 0;			
 			var aux1  = FloorRaycastHit();
 			Boo.Lang.Runtime.RuntimeServices.SetProperty(leftBoltScript, "target", aux1.point);
-			UnityScript.Lang.UnityRuntimeServices.Invoke((object) leftBoltScript, "EnableLight", new object[]{0}, typeof(MonoBehaviour));
+			UnityScript.Lang.UnityRuntimeServices.Invoke(leftBoltScript, "EnableLight", new object[]{0}, typeof(MonoBehaviour));
 			Boo.Lang.Runtime.RuntimeServices.SetProperty(rightBoltScript, "target", aux1.point);
-			UnityScript.Lang.UnityRuntimeServices.Invoke((object) rightBoltScript, "EnableLight", new object[]{0}, typeof(MonoBehaviour));
+			UnityScript.Lang.UnityRuntimeServices.Invoke(rightBoltScript, "EnableLight", new object[]{0}, typeof(MonoBehaviour));
 		}		
 		else if (!powered){
             bikeAcceleration = 0;						
 			Boo.Lang.Runtime.RuntimeServices.SetProperty(leftBoltScript, "target", transform.position);
-			UnityScript.Lang.UnityRuntimeServices.Invoke((object) leftBoltScript, "DisableLight", new object[0], typeof(MonoBehaviour));
+			UnityScript.Lang.UnityRuntimeServices.Invoke(leftBoltScript, "DisableLight", new object[0], typeof(MonoBehaviour));
 			Boo.Lang.Runtime.RuntimeServices.SetProperty(rightBoltScript, "target", transform.position);
-			UnityScript.Lang.UnityRuntimeServices.Invoke((object) rightBoltScript, "DisableLight", new object[0], typeof(MonoBehaviour));
+			UnityScript.Lang.UnityRuntimeServices.Invoke(rightBoltScript, "DisableLight", new object[0], typeof(MonoBehaviour));
         }        
         else { 
             float acceleration_wallLeft, acceleration_wallRight;
@@ -793,13 +790,13 @@ public class BikeScript : MonoBehaviour {
 			       acceleration_wallLeft *= arenaWallBonusFactor;
                 }
 				Boo.Lang.Runtime.RuntimeServices.SetProperty(leftBoltScript, "target", hit.point);
-				UnityScript.Lang.UnityRuntimeServices.Invoke((object) leftBoltScript, "EnableLight", new object[]{(acceleration_wallLeft / wallAccelerationBonusIncrement)}, typeof(MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(leftBoltScript, "EnableLight", new object[]{(acceleration_wallLeft / wallAccelerationBonusIncrement)}, typeof(MonoBehaviour));
 			}
 			else
 			{	        
                 acceleration_wallLeft = 0;
 				Boo.Lang.Runtime.RuntimeServices.SetProperty(leftBoltScript, "target", transform.position);
-				UnityScript.Lang.UnityRuntimeServices.Invoke((object) leftBoltScript, "DisableLight", new object[0], typeof(MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(leftBoltScript, "DisableLight", new object[0], typeof(MonoBehaviour));
 			}
             
 			if(RightObstacleDistance() <= wallAccelerationBonusMaximumDistance) { //If there's a wall near the right at this moment, its acceleration bonus is addedd				
@@ -809,12 +806,12 @@ public class BikeScript : MonoBehaviour {
 			       acceleration_wallRight *= arenaWallBonusFactor;
                 }
 				Boo.Lang.Runtime.RuntimeServices.SetProperty(rightBoltScript, "target", hit.point);
-				UnityScript.Lang.UnityRuntimeServices.Invoke((object) rightBoltScript, "EnableLight", new object[]{(acceleration_wallRight / wallAccelerationBonusIncrement)}, typeof(MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(rightBoltScript, "EnableLight", new object[]{(acceleration_wallRight / wallAccelerationBonusIncrement)}, typeof(MonoBehaviour));
 			}
 			else{
                 acceleration_wallRight = 0;				
 				Boo.Lang.Runtime.RuntimeServices.SetProperty(rightBoltScript, "target", transform.position);
-				UnityScript.Lang.UnityRuntimeServices.Invoke((object) rightBoltScript, "DisableLight", new object[0], typeof(MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(rightBoltScript, "DisableLight", new object[0], typeof(MonoBehaviour));
 			}
 			bikeAcceleration = bikeBaseAcceleration + acceleration_wallLeft + acceleration_wallRight;
 		}

@@ -17,8 +17,8 @@ public class Explosion : MonoBehaviour
     public AudioClip explodeSound3;
     public AudioClip explodeSound4;
     public AudioClip explodeSound5;
-    public static float explosionPower = (float) 45;
-    public static int particleNumber = (int) 750;
+    public static float explosionPower = 45;
+    public static int particleNumber = 750;
 
     public virtual void Start()
     {
@@ -27,7 +27,7 @@ public class Explosion : MonoBehaviour
         Particle[] particles = this.emitter.particles;
         for (int i = 0; i < particles.Length; i++)
         {
-            Vector3 direction = particles[i].position - base.transform.position;
+            Vector3 direction = particles[i].position - transform.position;
             direction = Vector3.Normalize(direction);
             particles[i].velocity = (direction * explosionPower) + this.movingVelocity;
         }

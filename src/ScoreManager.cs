@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -17,15 +15,14 @@ public class ScoreManager : MonoBehaviour
 
     public virtual void Start()
 	{
-		ScoreManager self_ = this;
 		totalPoints = 0f;
 		oponentsSurvived = 0;
 		timedBonus = PlayerPrefs.GetFloat("MaximumSpeed") * ScoreManager.maxBonusTime * 3.6f;
 		finalScoreReady = false;
 		base.enabled = true;
-		if ((bool)this.target)
+		if (this.target)
 		{
-			StartCoroutine(self_.ScorePoints());
+			StartCoroutine(ScorePoints());
 		}
 	}
 
@@ -41,27 +38,26 @@ public class ScoreManager : MonoBehaviour
 
 	public virtual void GameIsOver()
 	{
-		ScoreManager self_ = this;
 		if (base.enabled)
 		{
 			survived = true;
 		}
 		finalScoreReady = true;
-		StartCoroutine(self_.UpdateHighscore());
+		StartCoroutine(UpdateHighscore());
 	}
 
 	public virtual float FinalScore()
 	{
-		float num;
+		float survivedFactor;
 		if (survived)
 		{
-			num = 1f;
+			survivedFactor = 1f;
 		}
 		else
 		{
-			num = 0f;
+			survivedFactor = 0f;
 		}
-		return totalPoints * (1f + 0.5f * ((float)oponentsSurvived + num)) + timedBonus * num;
+		return totalPoints * (1f + 0.5f * (oponentsSurvived + survivedFactor)) + timedBonus * survivedFactor;
 	}
 
 	public virtual int OponentsSurvived()
@@ -80,14 +76,13 @@ public class ScoreManager : MonoBehaviour
 
 	public virtual void SelfCrashed()
 	{
-		ScoreManager self_ = this;
 		base.enabled = false;
 		if (!finalScoreReady)
 		{
 			survived = false;
 		}
 		finalScoreReady = true;
-		StartCoroutine(self_.UpdateHighscore());
+		StartCoroutine(UpdateHighscore());
 	}
 
 	private IEnumerator UpdateHighscore()
@@ -117,8 +112,7 @@ public class ScoreManager : MonoBehaviour
 
         for (; ;)
         {
-            BikeScript bikeScript;
-            if (RuntimeServices.ToBool(!(bool)(BikeScript)(bikeScript = this.target) ? bikeScript : (object)((MonoBehaviour)this).enabled) && !this.finalScoreReady)
+            if (this.target && this.enabled && !this.finalScoreReady)
             {
                 pointsScored = 3.6f * this.target.Speed();
                 if (!(this.timedBonus <= 0f))
@@ -135,7 +129,7 @@ public class ScoreManager : MonoBehaviour
                 pointsScored = 0f;
             }
             this.totalPoints = this.totalPoints + pointsScored;
-            yield return new WaitForSeconds((float)1);
+            yield return new WaitForSeconds(1);
 	    }
     }
 }
