@@ -56,7 +56,7 @@ public class GameModerator : MonoBehaviour
     public static string playerFourString = "Blue";
     public static string playerDefaultString = "White";
     public static Hash boolColorMap = new Hash() { { playerOneString, false }, { playerTwoString, false }, { playerThreeString, false }, { playerFourString, false } };
-    public static Hash colorMap = new Hash() { { playerOneString, new Color((float) 1, (float) 0, (float) 0.57254905) }, { playerTwoString, new Color((float) 0.03137255, (float) 0.75686276, (float) 0.101960786) }, { playerThreeString, new Color((float) 1, (float) 1, (float) 0) }, { playerFourString, new Color((float) 0, (float) 0.6666667, (float) 1) }, { playerDefaultString, Color.black } };
+    public static Hash colorMap = new Hash() { { playerOneString, new Color(1, 0, 0.57254905f) }, { playerTwoString, new Color(0.03137255f, 0.75686276f, 0.101960786f) }, { playerThreeString, new Color(1, 1, 0) }, { playerFourString, new Color(0, 0.6666667f, 1) }, { playerDefaultString, Color.black } };
     public static Hash layerMap = new Hash() { { playerOneString, 9 }, { playerTwoString, 10 }, { playerThreeString, 11 }, { playerFourString, 12 }, { playerDefaultString, 0 } };
     public bool bikesPoweredDown = false;
     private Rect resumeButton;
@@ -90,9 +90,9 @@ public class GameModerator : MonoBehaviour
             this.deathMatch = false;
         }
         this.versatileButtonString = "Restart";
-        this.versatileRect = new Rect(((float)((UnityEngine.Screen.width / 2) + 0x100)) - 170, (float) ((UnityEngine.Screen.height / 2) - 0x15), (float) 170, (float) 0x2a);
-        this.menuRect = new Rect((float) ((UnityEngine.Screen.width / 2) - 0x100), (float) ((UnityEngine.Screen.height / 2) - 0x15), (float) 170, (float) 0x2a);
-        this.resumeButton = new Rect((float) ((UnityEngine.Screen.width / 2) - 85), (float) ((UnityEngine.Screen.height / 2) - 0x15), (float) 170, (float) 0x2a);
+        this.versatileRect = new Rect(UnityEngine.Screen.width / 2 + 256 - 170, UnityEngine.Screen.height / 2 - 21, 170, 42);
+        this.menuRect = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 - 21, 170, 42);
+        this.resumeButton = new Rect(UnityEngine.Screen.width / 2 - 85, UnityEngine.Screen.height / 2 - 21, 170, 42);
         if (GameObject.FindWithTag("Music Player") == null)
         {
             this.musicPlayer = (GameObject) UnityEngine.Object.Instantiate(this.musicPlayer, Vector3.zero, Quaternion.identity);
@@ -129,7 +129,7 @@ public class GameModerator : MonoBehaviour
         if (Input.GetButtonDown("Pause"))
         {
             this.pause = !this.pause;
-            yield return new WaitForSeconds((float)0.5f);
+            yield return new WaitForSeconds(0.5f);
         }
     }
 
@@ -245,7 +245,7 @@ public class GameModerator : MonoBehaviour
 
     private void OutcomeScreen()
     {
-        Rect position = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)(((UnityEngine.Screen.height / 2) - 0x80) - 20), (float)0x200, (float)0x80);
+        Rect position = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 - 128 - 20, 512, 128);
         Texture2D outcomeTexture;
         if (this.humanWon)
         {
@@ -254,11 +254,11 @@ public class GameModerator : MonoBehaviour
             {
                 if (this.winner == PlayerPrefs.GetString("FirstPlayerColor"))
                 {
-                    position = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)(((UnityEngine.Screen.height / 2) - 0x80) - 20), (float)0x200, (float)0x80);
+                    position = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 - 128 - 20, 512, 128);
                 }
                 else
                 {
-                    position = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)((UnityEngine.Screen.height / 2) + 20), (float)0x200, (float)0x80);
+                    position = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 + 20, 512, 128);
                 }
             }
         }
@@ -353,7 +353,7 @@ public class GameModerator : MonoBehaviour
         }
         else
         {
-            Time.timeScale = (float) 1;
+            Time.timeScale = 1;
             this.sloMoTimeRemaining = 0;
         }
         if (this.fastForward)
@@ -362,7 +362,7 @@ public class GameModerator : MonoBehaviour
         }
         if (this.pause)
         {
-            Time.timeScale = (float) 0;
+            Time.timeScale = 0;
         }
     }
 
@@ -371,7 +371,7 @@ public class GameModerator : MonoBehaviour
         if (!this.overrideStandardButtons)
         {
             UnityEngine.GUI.skin = this.guiSkin;
-            UnityEngine.GUI.skin.button.fontSize = 0x18;
+            UnityEngine.GUI.skin.button.fontSize = 24;
             UnityEngine.GUI.skin.button.normal.background = this.leftButton;
             if (UnityEngine.GUI.Button(this.menuRect, "Menu"))
             {
@@ -401,9 +401,9 @@ public class GameModerator : MonoBehaviour
             UnityEngine.GUI.skin = this.guiSkin;
             UnityEngine.GUI.skin.button.normal.background = this.standardButton;
             int fontSize = UnityEngine.GUI.skin.button.fontSize;
-            Rect position = new Rect((float)((UnityEngine.Screen.width / 2) - 85), (float)((UnityEngine.Screen.height / 2) - 0x15), (float)170, (float)0x2a);
-            Rect textArea = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)(((UnityEngine.Screen.height / 2) - 0x80) - 20), (float)0x200, (float)0x80);
-            Rect backgroundArea = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)(((UnityEngine.Screen.height / 2) - 0x80) - 20), (float)0x200, (float)170);
+            Rect position = new Rect(UnityEngine.Screen.width / 2 - 85, UnityEngine.Screen.height / 2 - 21, 170, 42);
+            Rect textArea = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 - 128 - 20, 512, 128);
+            Rect backgroundArea = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 - 128 - 20, 512, 170);
             UnityEngine.GUI.DrawTexture(backgroundArea, this.backgroundTexture);
             UnityEngine.GUI.DrawTexture(textArea, this.looseTexture);
             if (UnityEngine.GUI.Button(position, "You Lost"))
@@ -421,9 +421,9 @@ public class GameModerator : MonoBehaviour
             UnityEngine.GUI.skin = this.guiSkin;
             UnityEngine.GUI.skin.button.normal.background = this.standardButton;
             int fontSize = UnityEngine.GUI.skin.button.fontSize;
-            Rect position = new Rect((float)((UnityEngine.Screen.width / 2) - 85), (float)((UnityEngine.Screen.height / 2) - 0x15), (float)170, (float)0x2a);
-            Rect textArea = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)(((UnityEngine.Screen.height / 2) - 0x80) - 20), (float)0x200, (float)0x80);
-            Rect backgroundArea = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)(((UnityEngine.Screen.height / 2) - 0x80) - 20), (float)0x200, (float)170);
+            Rect position = new Rect(UnityEngine.Screen.width / 2 - 85, UnityEngine.Screen.height / 2 - 21, 170, 42);
+            Rect textArea = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 - 128 - 20, 512, 128);
+            Rect backgroundArea = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 - 128 - 20, 512, 170);
             UnityEngine.GUI.DrawTexture(backgroundArea, this.backgroundTexture);
             UnityEngine.GUI.DrawTexture(textArea, this.winTexture);
             if (UnityEngine.GUI.Button(position, "You Win"))
@@ -447,7 +447,7 @@ public class GameModerator : MonoBehaviour
             UnityEngine.GUI.skin = this.guiSkin;
             if (!this.overrideStandardButtons)
             {
-                UnityEngine.GUI.DrawTexture(new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)((UnityEngine.Screen.height / 2) - 0x15), (float)0x200, (float)0x2a), this.backgroundTexture);
+                UnityEngine.GUI.DrawTexture(new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 - 21, 512, 42), this.backgroundTexture);
             }
             this.MenuButton();
             this.VersatileButton();
@@ -488,15 +488,15 @@ public class GameModerator : MonoBehaviour
                 Rect position;
                 if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(targetName, PlayerPrefs.GetString("FirstPlayerColor")))
                 {
-                    position = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)(((UnityEngine.Screen.height / 2) - 0x80) - 20), (float)0x200, (float)0x80);
+                    position = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 - 128 - 20, 512, 128);
                 }
                 else
                 {
-                    position = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)((UnityEngine.Screen.height / 2) + 20), (float)0x200, (float)0x80);
+                    position = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 + 20, 512, 128);
                 }
                 Texture2D messageTexture = this.looseTexture;
                 object fadingAlpha = Boo.Lang.Runtime.RuntimeServices.Invoke(deathHuman.GetComponent("CameraScript"), "FadingAlpha", new object[0]);
-                UnityEngine.GUI.color = new Color(UnityEngine.GUI.color.r, UnityEngine.GUI.color.g, UnityEngine.GUI.color.b, (float) Boo.Lang.Runtime.RuntimeServices.UnboxSingle(fadingAlpha));
+                UnityEngine.GUI.color = new Color(UnityEngine.GUI.color.r, UnityEngine.GUI.color.g, UnityEngine.GUI.color.b, Boo.Lang.Runtime.RuntimeServices.UnboxSingle(fadingAlpha));
                 if (!this.pause)
                 {
                     UnityEngine.GUI.DrawTexture(position, this.backgroundTexture);
@@ -517,7 +517,7 @@ public class GameModerator : MonoBehaviour
         {
             UnityEngine.GUI.skin = this.guiSkin;
             UnityEngine.GUI.skin.button.normal.background = this.standardButton;
-            Rect position = new Rect((float)((UnityEngine.Screen.width / 2) - 0x100), (float)(((UnityEngine.Screen.height / 2) - 0x80) - 20), (float)0x200, (float)0x80);
+            Rect position = new Rect(UnityEngine.Screen.width / 2 - 256, UnityEngine.Screen.height / 2 - 128 - 20, 512, 128);
             UnityEngine.GUI.DrawTexture(position, this.backgroundTexture);
             UnityEngine.GUI.DrawTexture(position, this.pauseTexture);
             if (UnityEngine.GUI.Button(this.resumeButton, "Resume"))
