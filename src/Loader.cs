@@ -91,28 +91,28 @@ public class Loader : MonoBehaviour
         };
         UnityEngine.Object.Instantiate(arena, new Vector3(), Quaternion.identity);
         spawnPointsUsed = 0;
-        int num;
-        int num2;
+        int humans;
+        int ais;
         if (PlayerPrefs.GetInt("DeathMatch") != 0)
         {
-            num = 1;
-            num2 = 3;
+            humans = 1;
+            ais = 3;
         }
         else
         {
-            num = PlayerPrefs.GetInt("Humans");
-            num2 = PlayerPrefs.GetInt("AIs");
+            humans = PlayerPrefs.GetInt("Humans");
+            ais = PlayerPrefs.GetInt("AIs");
         }
         this.LoadSpeedSettings();
         this.LoadWallSettings();
-        if (num == 0)
+        if (humans == 0)
         {
             UnityEngine.Object.Instantiate(noPlayerCamera, bike.transform.position, bike.transform.rotation);
         }
 
         GameObject gameObject2;
 
-        if (num == 1)
+        if (humans == 1)
         {
             gameObject2 = this.SpawnBike();
             gameObject2.AddComponent("P1Control");
@@ -124,10 +124,10 @@ public class Loader : MonoBehaviour
             RuntimeServices.SetProperty(RuntimeServices.Invoke(gameObject4, "GetComponent", new object[] { "ScoreManager" }), "target", RuntimeServices.Invoke(gameObject2, "GetComponent", new object[] { "BikeScript" }));
             RuntimeServices.SetProperty(RuntimeServices.Invoke(gameObject3, "GetComponent", new object[] { "CameraScript" }), "scoreManager", UnityRuntimeServices.Invoke(gameObject4, "GetComponent", new object[] { "ScoreManager" }, typeof(MonoBehaviour)));
             UnityRuntimeServices.Invoke(RuntimeServices.Invoke(gameObject3, "GetComponent", new object[] { "CameraScript" }), "SetSpeedometerOffset", new object[] { singlePlayerCameraOffset }, typeof(MonoBehaviour));
-            float jumpSpeed = this.GetJumpSpeed((int)PlayerPrefs.GetInt("FirstPlayerJump"));
+            float jumpSpeed = this.GetJumpSpeed(PlayerPrefs.GetInt("FirstPlayerJump"));
             UnityRuntimeServices.Invoke(RuntimeServices.Invoke(gameObject2, "GetComponent", new object[] { "BikeScript" }), "SetJumpingSpeed", new object[] { jumpSpeed }, typeof(MonoBehaviour));
         }
-        if (num == 2)
+        if (humans == 2)
         {
             gameObject2 = this.SpawnBike();
             gameObject2.AddComponent("P1Control");
@@ -141,7 +141,7 @@ public class Loader : MonoBehaviour
             RuntimeServices.SetProperty(RuntimeServices.Invoke(gameObject6, "GetComponent", new object[] { "ScoreManager" }), "target", RuntimeServices.Invoke(gameObject2, "GetComponent", new object[] { "BikeScript" }));
             RuntimeServices.SetProperty(RuntimeServices.Invoke(gameObject5, "GetComponent", new object[] { "CameraScript" }), "scoreManager", UnityRuntimeServices.Invoke(gameObject6, "GetComponent", new object[] { "ScoreManager" }, typeof(MonoBehaviour)));
             UnityRuntimeServices.Invoke(RuntimeServices.Invoke(gameObject5, "GetComponent", new object[] { "CameraScript" }), "SetSpeedometerOffset", new object[] { twoPlayerCameraOffset }, typeof(MonoBehaviour));
-            float jumpSpeed2 = this.GetJumpSpeed((int)PlayerPrefs.GetInt("FirstPlayerJump"));
+            float jumpSpeed2 = this.GetJumpSpeed(PlayerPrefs.GetInt("FirstPlayerJump"));
             UnityRuntimeServices.Invoke(RuntimeServices.Invoke(gameObject2, "GetComponent", new object[] { "BikeScript" }), "SetJumpingSpeed", new object[] { jumpSpeed2 }, typeof(MonoBehaviour));
             gameObject2 = this.SpawnBike();
             gameObject2.AddComponent("P2Control");
@@ -156,13 +156,13 @@ public class Loader : MonoBehaviour
             RuntimeServices.SetProperty(RuntimeServices.Invoke(gameObject8, "GetComponent", new object[] { "ScoreManager" }), "target", RuntimeServices.Invoke(gameObject2, "GetComponent", new object[] { "BikeScript" }));
             RuntimeServices.SetProperty(RuntimeServices.Invoke(gameObject7, "GetComponent", new object[] { "CameraScript" }), "scoreManager", UnityRuntimeServices.Invoke(gameObject8, "GetComponent", new object[] { "ScoreManager" }, typeof(MonoBehaviour)));
             UnityRuntimeServices.Invoke(RuntimeServices.Invoke(gameObject7, "GetComponent", new object[] { "CameraScript" }), "SetSpeedometerOffset", new object[] { twoPlayerCameraOffset }, typeof(MonoBehaviour));
-            float jumpSpeed3 = this.GetJumpSpeed((int)PlayerPrefs.GetInt("SecondPlayerJump"));
+            float jumpSpeed3 = this.GetJumpSpeed(PlayerPrefs.GetInt("SecondPlayerJump"));
             UnityRuntimeServices.Invoke(RuntimeServices.Invoke(gameObject2, "GetComponent", new object[] { "BikeScript" }), "SetJumpingSpeed", new object[] { jumpSpeed3 }, typeof(MonoBehaviour));
         }
-        while (num2 > 0)
+        while (ais > 0)
         {
             this.SpawnAIBike();
-            num2--;
+            ais--;
         }
     }
 
@@ -177,18 +177,18 @@ public class Loader : MonoBehaviour
 
     private void LoadSpeedSettings()
     {
-        float num;
+        float speedFactor;
         if (PlayerPrefs.GetInt("DeathMatch") != 0)
         {
-            num = (float)checked(PlayerPrefs.GetInt("CurrentLevel") + 1);
-            num *= 0.25f;
+            speedFactor = PlayerPrefs.GetInt("CurrentLevel") + 1;
+            speedFactor *= 0.25f;
         }
         else
         {
-            num = (float)checked(PlayerPrefs.GetInt("Speed") + 2);
-            num *= 0.25f;
+            speedFactor = PlayerPrefs.GetInt("Speed") + 2;
+            speedFactor *= 0.25f;
         }
-        BikeScript.bikeBaseMaximumSpeed = PlayerPrefs.GetFloat("MaximumSpeed") * num;
+        BikeScript.bikeBaseMaximumSpeed = PlayerPrefs.GetFloat("MaximumSpeed") * speedFactor;
         BikeScript.bikeBaseAcceleration = PlayerPrefs.GetFloat("Acceleration");
     }
 
@@ -200,9 +200,9 @@ public class Loader : MonoBehaviour
 
     private float GetJumpSpeed(int jumpLevel)
     {
-        float num = (float)jumpLevel;
-        num *= 0.33333334f;
-        return PlayerPrefs.GetFloat("JumpSpeed", 27.2f) * num;
+        float speedFactor = jumpLevel;
+        speedFactor *= 0.33333334f;
+        return PlayerPrefs.GetFloat("JumpSpeed", 27.2f) * speedFactor;
     }
 
     public virtual void Update()
@@ -212,22 +212,21 @@ public class Loader : MonoBehaviour
 
     private Transform NextSpawnPoint()
     {
-        spawnPointsUsed = checked(spawnPointsUsed + 1);
-        int num = spawnPointsUsed;
+        spawnPointsUsed = spawnPointsUsed + 1;
         Transform result;
-        if (num == 1)
+        if (spawnPointsUsed == 1)
         {
             result = GameObject.Find("SpawnPoint1").transform;
         }
-        else if (num == 2)
+        else if (spawnPointsUsed == 2)
         {
             result = GameObject.Find("SpawnPoint2").transform;
         }
-        else if (num == 3)
+        else if (spawnPointsUsed == 3)
         {
             result = GameObject.Find("SpawnPoint3").transform;
         }
-        else if (num == 4)
+        else if (spawnPointsUsed == 4)
         {
             result = GameObject.Find("SpawnPoint4").transform;
         }
@@ -241,27 +240,26 @@ public class Loader : MonoBehaviour
 
     private string NextName()
     {
-        int num = spawnPointsUsed;
         string result;
-        int num2;
-        if (num == 1 && PlayerPrefs.GetInt("Humans") >= 1)
+        int i;
+        if (spawnPointsUsed == 1 && PlayerPrefs.GetInt("Humans") >= 1)
         {
-            for (num2 = 0; num2 < colorsLeft.length; num2 = checked(num2 + 1))
+            for (i = 0; i < colorsLeft.length; i++)
             {
-                if (RuntimeServices.EqualityOperator(colorsLeft[num2], PlayerPrefs.GetString("FirstPlayerColor")))
+                if (RuntimeServices.EqualityOperator(colorsLeft[i], PlayerPrefs.GetString("FirstPlayerColor")))
                 {
-                    colorsLeft.RemoveAt(num2);
+                    colorsLeft.RemoveAt(i);
                 }
             }
             result = PlayerPrefs.GetString("FirstPlayerColor");
         }
-        else if (num == 2 && PlayerPrefs.GetInt("Humans") == 2)
+        else if (spawnPointsUsed == 2 && PlayerPrefs.GetInt("Humans") == 2)
         {
-            for (num2 = 0; num2 < colorsLeft.length; num2 = checked(num2 + 1))
+            for (i = 0; i < colorsLeft.length; i++)
             {
-                if (RuntimeServices.EqualityOperator(colorsLeft[num2], PlayerPrefs.GetString("SecondPlayerColor")))
+                if (RuntimeServices.EqualityOperator(colorsLeft[i], PlayerPrefs.GetString("SecondPlayerColor")))
                 {
-                    colorsLeft.RemoveAt(num2);
+                    colorsLeft.RemoveAt(i);
                 }
             }
             result = PlayerPrefs.GetString("SecondPlayerColor");
@@ -275,52 +273,50 @@ public class Loader : MonoBehaviour
 
     private AudioClip RandomScream()
     {
-        float value = UnityEngine.Random.value;
-        int num = checked((int)Mathf.Ceil(11f * value));
-        UnityEngine.Debug.Log(num);
-        int num2 = num;
+        int index = (int)Mathf.Ceil(11f * UnityEngine.Random.value);
+        UnityEngine.Debug.Log(index);
         AudioClip result;
-        if (num2 == 0 || num2 == 1)
+        if (index == 0 || index == 1)
         {
             result = scream1;
         }
-        else if (num2 == 2)
+        else if (index == 2)
         {
             result = scream2;
         }
-        else if (num2 == 3)
+        else if (index == 3)
         {
             result = scream3;
         }
-        else if (num2 == 4)
+        else if (index == 4)
         {
             result = scream4;
         }
-        else if (num2 == 5)
+        else if (index == 5)
         {
             result = scream5;
         }
-        else if (num2 == 6)
+        else if (index == 6)
         {
             result = scream6;
         }
-        else if (num2 == 7)
+        else if (index == 7)
         {
             result = scream7;
         }
-        else if (num2 == 8)
+        else if (index == 8)
         {
             result = scream8;
         }
-        else if (num2 == 9)
+        else if (index == 9)
         {
             result = scream9;
         }
-        else if (num2 == 10)
+        else if (index == 10)
         {
             result = screamA;
         }
-        else if (num2 == 11)
+        else if (index == 11)
         {
             result = screamB;
         }
@@ -334,49 +330,46 @@ public class Loader : MonoBehaviour
 
     private GameObject SpawnBike()
     {
-        Loader loader = this;
-        Transform transform = loader.NextSpawnPoint();
-        var gameObject = (GameObject)UnityEngine.Object.Instantiate(loader.bike, transform.position, transform.rotation);
-        string text = loader.NextName();
-        RuntimeServices.SetProperty(RuntimeServices.Invoke(gameObject, "GetComponent", new object[] { "BikeScript" }), "bikeName", text);
-        object property = UnityRuntimeServices.GetProperty(gameObject, "transform");
-        object arguments = "Light_Wheel_Main_Body_GEO";
-        object gameObject2 = UnityRuntimeServices.Invoke(property, "Find", new object[] { arguments }, typeof(MonoBehaviour));
-        object bikeColor = ((Hashtable)GameModerator.colorMap)[text];
-        object bodyRenderer = UnityRuntimeServices.GetProperty(gameObject2, "renderer");
+        Transform spawnPoint = NextSpawnPoint();
+        var bikeObject = (GameObject)UnityEngine.Object.Instantiate(bike, spawnPoint.position, spawnPoint.rotation);
+        string bikeName = NextName();
+        RuntimeServices.SetProperty(RuntimeServices.Invoke(bikeObject, "GetComponent", new object[] { "BikeScript" }), "bikeName", bikeName);
+        object bikeTransform = UnityRuntimeServices.GetProperty(bikeObject, "transform");
+        object bodyTransform = UnityRuntimeServices.Invoke(bikeTransform, "Find", new object[] { "Light_Wheel_Main_Body_GEO" }, typeof(MonoBehaviour));
+        object bikeColor = ((Hashtable)GameModerator.colorMap)[bikeName];
+        object bodyRenderer = UnityRuntimeServices.GetProperty(bodyTransform, "renderer");
         object bodyMaterial = UnityRuntimeServices.GetProperty(bodyRenderer, "material");
         RuntimeServices.SetProperty(bodyMaterial, "color", bikeColor);
         UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[]
         {
             new UnityRuntimeServices.MemberValueTypeChange(bodyRenderer, "material", bodyMaterial),
-            new UnityRuntimeServices.MemberValueTypeChange(gameObject2, "renderer", bodyRenderer)
+            new UnityRuntimeServices.MemberValueTypeChange(bodyTransform, "renderer", bodyRenderer)
         });
-        UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(gameObject2, "renderer"), "material"), "SetTexture", new object[]
+        UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(bodyTransform, "renderer"), "material"), "SetTexture", new object[]
         {
             "_MainTex",
-            RuntimeServices.GetSlice(this, "textureMap", new object[] { text }),
+            RuntimeServices.GetSlice(this, "textureMap", new object[] { bikeName }),
         }, typeof(MonoBehaviour));
-        UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(gameObject2, "renderer"), "material"), "SetTexture", new object[]
+        UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(bodyTransform, "renderer"), "material"), "SetTexture", new object[]
         {
             "_Illum",
-            RuntimeServices.GetSlice(this, "luminousTextureMap", new object[] { text }),
+            RuntimeServices.GetSlice(this, "luminousTextureMap", new object[] { bikeName }),
         }, typeof(MonoBehaviour));
-        return gameObject;
+        return bikeObject;
     }
 
 
     private void SpawnAIBike()
     {
-        Loader loader = this;
-        GameObject gameObject = loader.SpawnBike();
-        object gameObject2 = gameObject.AddComponent("AIPlayer");
-        object obj = gameObject.AddComponent<AudioSource>();
-        RuntimeServices.SetProperty(obj, "playOnAwake", false);
-        RuntimeServices.SetProperty(obj, "loop", false);
-        RuntimeServices.SetProperty(obj, "bypassEffects", true);
-        RuntimeServices.SetProperty(obj, "volume", 1);
-        RuntimeServices.SetProperty(obj, "rolloffMode", AudioRolloffMode.Linear);
-        RuntimeServices.SetProperty(obj, "clip", loader.RandomScream());
-        RuntimeServices.SetProperty(gameObject2, "scream", obj);
+        GameObject bikeObject = SpawnBike();
+        object aiPlayer = bikeObject.AddComponent("AIPlayer");
+        object screamSource = bikeObject.AddComponent<AudioSource>();
+        RuntimeServices.SetProperty(screamSource, "playOnAwake", false);
+        RuntimeServices.SetProperty(screamSource, "loop", false);
+        RuntimeServices.SetProperty(screamSource, "bypassEffects", true);
+        RuntimeServices.SetProperty(screamSource, "volume", 1);
+        RuntimeServices.SetProperty(screamSource, "rolloffMode", AudioRolloffMode.Linear);
+        RuntimeServices.SetProperty(screamSource, "clip", RandomScream());
+        RuntimeServices.SetProperty(aiPlayer, "scream", screamSource);
     }
 }
