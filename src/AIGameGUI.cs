@@ -10,8 +10,4 @@ public class AIGameGUI : MonoBehaviour
 		if (GUI.Button(new Rect(10, 120, 200, 100), "Menu"))
 			Application.LoadLevel(0);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

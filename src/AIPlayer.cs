@@ -25,8 +25,4 @@ public class AIPlayer : MonoBehaviour
 		if (PlayerPrefs.GetInt("Screams") != 0)
 			scream.Play();
 	}
-
-	public virtual void Main()
-	{
-	}
 }

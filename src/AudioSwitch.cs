@@ -10,8 +10,4 @@ public class AudioSwitch : MonoBehaviour
 			AudioListener.volume = PlayerPrefs.GetInt("Sounds");
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

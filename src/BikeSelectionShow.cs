@@ -72,8 +72,4 @@ public class BikeSelectionShow : MonoBehaviour
 		jumpingSpeed = PlayerPrefs.GetFloat("JumpSpeed") * speedFactor;
 		bikeGravity = -(jumpingSpeed * jumpingSpeed) / (2.0f * 1.764f);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

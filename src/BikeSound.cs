@@ -33,8 +33,4 @@ public class BikeSound : MonoBehaviour
 		float relativeSpeed = bikeScript.Speed() / BikeScript.bikeBaseMaximumSpeed;
 		audioSource.pitch = (minimumPitch + relativeSpeed * relativeSpeed * pitchFactor) * Time.timeScale;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -387,8 +387,4 @@ public class CameraScript : MonoBehaviour
 			GUI.Box(unitRect, "Km/h");
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -46,8 +46,4 @@ public class CautiousAiDriver : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -39,6 +39,4 @@ public class HoveringCamera : MonoBehaviour
         Quaternion towardsCentre = Quaternion.LookRotation(moderator.CenterOfAttention() - transform.position);
         transform.rotation = Quaternion.Slerp(transform.rotation, towardsCentre, Time.deltaTime);
     }
-
-    public virtual void Main() { }
 }

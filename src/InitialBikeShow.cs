@@ -22,6 +22,4 @@ public class InitialBikeShow : MonoBehaviour
         bikeScript.Jump();
         enabled = false;
     }
-
-    public virtual void Main() { }
 }

@@ -28,6 +28,4 @@ public class Integrator : MonoBehaviour
         return RuntimeServices.InvokeBinaryOperator("op_Addition", initialPoint,
             RuntimeServices.InvokeBinaryOperator("op_Multiply", sum, sixthStep));
     }
-
-    public virtual void Main() { }
 }

@@ -62,8 +62,4 @@ public class JumpingAiDriver : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -39,6 +39,4 @@ public class MusicPlayer : MonoBehaviour
         audio.Stop();
         UnityEngine.Object.Destroy(gameObject);
     }
-
-    public virtual void Main() { }
 }

@@ -54,8 +54,4 @@ public class P2Control : MonoBehaviour
             UnityRuntimeServices.Invoke(this.bikeScript, "Jump", new object[0], typeof(MonoBehaviour));
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -40,8 +40,4 @@ public class RandomTurnAiDriver : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -33,8 +33,4 @@ public class SimpleAiDriver : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -11,8 +11,4 @@ public class SpawnPoint : MonoBehaviour
         Gizmos.color = Color.green;
         Gizmos.DrawWireCube(transform.position, Vector3.one);
     }
-
-    public virtual void Main()
-    {
-    }
 }

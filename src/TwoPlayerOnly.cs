@@ -13,8 +13,4 @@ public class TwoPlayerOnly : MonoBehaviour
             Object.Destroy(gameObject);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }
