@@ -149,50 +149,50 @@ public class ColorSelection : MonoBehaviour
 		if (((!PlayerPrefs.HasKey("SecondPlayerJump") || PlayerPrefs.GetInt("SecondPlayerJump") < 1) || PlayerPrefs.GetInt("SecondPlayerJump") > 3)) {
 			PlayerPrefs.SetInt("SecondPlayerJump", 2);
 		}
-		if ((!PlayerPrefs.HasKey("FirstPlayerColor") || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", colorSelectionMap[(object) PlayerPrefs.GetString("FirstPlayerColor")], 0)) || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", colorSelectionMap[(object) PlayerPrefs.GetString("FirstPlayerColor")], 3)))) {
+		if ((!PlayerPrefs.HasKey("FirstPlayerColor") || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", colorSelectionMap[PlayerPrefs.GetString("FirstPlayerColor")], 0)) || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", colorSelectionMap[PlayerPrefs.GetString("FirstPlayerColor")], 3)))) {
 			PlayerPrefs.SetString("FirstPlayerColor", GameModerator.playerOneString);
 		}
-		if ((!PlayerPrefs.HasKey("SecondPlayerColor") || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", colorSelectionMap[(object) PlayerPrefs.GetString("SecondPlayerColor")], 0)) || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", colorSelectionMap[(object) PlayerPrefs.GetString("SecondPlayerColor")], 3)))) {
+		if ((!PlayerPrefs.HasKey("SecondPlayerColor") || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", colorSelectionMap[PlayerPrefs.GetString("SecondPlayerColor")], 0)) || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", colorSelectionMap[PlayerPrefs.GetString("SecondPlayerColor")], 3)))) {
 			PlayerPrefs.SetString("SecondPlayerColor", GameModerator.playerTwoString);
 		}
 	}
 	
 	void  InitializeButtonRectangles()
 	{
-		playButton = new Rect(((float) (Screen.width - 300)), ((Screen.height / 6 - buttonWidth / 6)), ((float) 300), ((float) 42));
-		menuButton = new Rect(((float) 0), ((Screen.height / 6 - buttonWidth / 6)), ((float) 300), ((float) 42));
-		aiToggleRect = new Rect(((float) Screen.width) * 0.5f - 100, 0.25f * Screen.height - 31, ((float) 200), ((float) 62));
-		aiOnRect = new Rect(((float) Screen.width) * 0.5f - 65 - 16, 0.25f * Screen.height, ((float) 32), ((float) 32));
-		aiOnText = new Rect(((float) Screen.width) * 0.5f - 65, 0.25f * Screen.height - 16, ((float) 64), ((float) 64));
-		aiOffRect = new Rect(((float) Screen.width) * 0.5f + 35 - 16, 0.25f * Screen.height, ((float) 32), ((float) 32));
-		aiOffText = new Rect(((float) Screen.width) * 0.5f + 35, 0.25f * Screen.height - 16, ((float) 64), ((float) 64));
+		playButton = new Rect(Screen.width - 300, Screen.height / 6 - buttonWidth / 6, 300, 42);
+		menuButton = new Rect(0, Screen.height / 6 - buttonWidth / 6, 300, 42);
+		aiToggleRect = new Rect(Screen.width * 0.5f - 100, 0.25f * Screen.height - 31, 200, 62);
+		aiOnRect = new Rect(Screen.width * 0.5f - 65 - 16, 0.25f * Screen.height, 32, 32);
+		aiOnText = new Rect(Screen.width * 0.5f - 65, 0.25f * Screen.height - 16, 64, 64);
+		aiOffRect = new Rect(Screen.width * 0.5f + 35 - 16, 0.25f * Screen.height, 32, 32);
+		aiOffText = new Rect(Screen.width * 0.5f + 35, 0.25f * Screen.height - 16, 64, 64);
 		if (twoPlayers) {
-			playerMenuBox1 = new Rect(halfButtonGap, 3 * halfButtonGap, ((float) Screen.width) * 0.45f + 2 * halfButtonGap, ((float) Screen.height));
+			playerMenuBox1 = new Rect(halfButtonGap, 3 * halfButtonGap, Screen.width * 0.45f + 2 * halfButtonGap, Screen.height);
 		} else {
-			playerMenuBox1 = new Rect(((float) Screen.width) * 0.5f - ((float) Screen.width) * 0.225f - halfButtonGap, 3 * halfButtonGap, ((float) Screen.width) * 0.45f + 2 * halfButtonGap, ((float) Screen.height));
+			playerMenuBox1 = new Rect(Screen.width * 0.5f - Screen.width * 0.225f - halfButtonGap, 3 * halfButtonGap, Screen.width * 0.45f + 2 * halfButtonGap, Screen.height);
 		}
-		colorSelectionBox = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap - buttonWidth), 2 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap), buttonWidth, buttonHeight);
-		jumpBox = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap - buttonWidth), 3 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap, buttonWidth, buttonHeight);
-		controlsBox = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap - buttonWidth), 6 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + 2 * buttonHeight + 2 * halfButtonGap, buttonWidth, buttonHeight);
-		controlsBoxText = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap - buttonWidth), 6 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + 2.5f * buttonHeight + 2 * halfButtonGap, buttonWidth, 0.5f * buttonHeight);
-		playerMenuBox2 = new Rect(4 * halfButtonGap + ((float) Screen.width) * 0.45f, 3 * halfButtonGap, ((float) Screen.width) * 0.45f + 2 * halfButtonGap, ((float) Screen.height));
-		pinkRect = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap) - 0.375f * buttonWidth - 35, 2 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + 0.45f * buttonHeight, ((float) 64), ((float) 64));
-		greenRect = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap) - 0.125f * buttonWidth - 35, 2 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + 0.45f * buttonHeight, ((float) 64), ((float) 64));
-		yellowRect = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap) + 0.125f * buttonWidth - 35, 2 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + 0.45f * buttonHeight, ((float) 64), ((float) 64));
-		blueRect = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap) + 0.375f * buttonWidth - 35, 2 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + 0.45f * buttonHeight, ((float) 64), ((float) 64));
-		jumpToggle1 = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap) - 0.33333334f * buttonWidth - 21, 3 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, ((float) 32), ((float) 32));
-		jumpText1 = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap) - 0.33333334f * buttonWidth + 3, 3 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, ((float) 32), ((float) 32));
-		jumpToggle2 = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap) - 21, 3 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, ((float) 32), ((float) 32));
-		jumpText2 = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap) + 3, 3 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, ((float) 32), ((float) 32));
-		jumpToggle3 = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap) + 0.33333334f * buttonWidth - 21, 3 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, ((float) 32), ((float) 32));
-		jumpText3 = new Rect(0.5f * (((float) Screen.width) * 0.45f + 2 * halfButtonGap) + 0.33333334f * buttonWidth + 3, 3 * halfButtonGap + 0.4f * (((float) Screen.height) * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, ((float) 32), ((float) 32));
+		colorSelectionBox = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap - buttonWidth), 2 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap), buttonWidth, buttonHeight);
+		jumpBox = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap - buttonWidth), 3 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap, buttonWidth, buttonHeight);
+		controlsBox = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap - buttonWidth), 6 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + 2 * buttonHeight + 2 * halfButtonGap, buttonWidth, buttonHeight);
+		controlsBoxText = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap - buttonWidth), 6 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + 2.5f * buttonHeight + 2 * halfButtonGap, buttonWidth, 0.5f * buttonHeight);
+		playerMenuBox2 = new Rect(4 * halfButtonGap + Screen.width * 0.45f, 3 * halfButtonGap, Screen.width * 0.45f + 2 * halfButtonGap, Screen.height);
+		pinkRect = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap) - 0.375f * buttonWidth - 35, 2 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + 0.45f * buttonHeight, 64, 64);
+		greenRect = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap) - 0.125f * buttonWidth - 35, 2 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + 0.45f * buttonHeight, 64, 64);
+		yellowRect = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap) + 0.125f * buttonWidth - 35, 2 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + 0.45f * buttonHeight, 64, 64);
+		blueRect = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap) + 0.375f * buttonWidth - 35, 2 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + 0.45f * buttonHeight, 64, 64);
+		jumpToggle1 = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap) - 0.33333334f * buttonWidth - 21, 3 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, 32, 32);
+		jumpText1 = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap) - 0.33333334f * buttonWidth + 3, 3 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, 32, 32);
+		jumpToggle2 = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap) - 21, 3 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, 32, 32);
+		jumpText2 = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap) + 3, 3 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, 32, 32);
+		jumpToggle3 = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap) + 0.33333334f * buttonWidth - 21, 3 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, 32, 32);
+		jumpText3 = new Rect(0.5f * (Screen.width * 0.45f + 2 * halfButtonGap) + 0.33333334f * buttonWidth + 3, 3 * halfButtonGap + 0.4f * (Screen.height * 0.75f - halfButtonGap) + buttonHeight + 2 * halfButtonGap + 0.5f * buttonHeight, 32, 32);
 	}
 	
 	public virtual void Start()
 	{
 		twoPlayers = PlayerPrefs.GetInt("Humans") == 2;
 		if (!twoPlayers) {
-			UnityEngine.Object.Destroy((UnityEngine.Object) bike2);
+			UnityEngine.Object.Destroy(bike2);
 			Vector3 position = bike1.transform.position;
 			position.x = 0f;
 			bike1.transform.position = position;
@@ -264,12 +264,12 @@ public class ColorSelection : MonoBehaviour
 	void  InitBikes()
 	{
 		bike1Prefs["menuBox"] = playerMenuBox1;
-		bike1Prefs["selectedColor"] = colorSelectionMap[(object) PlayerPrefs.GetString("FirstPlayerColor")];
+		bike1Prefs["selectedColor"] = colorSelectionMap[PlayerPrefs.GetString("FirstPlayerColor")];
 		bike1Prefs["otherBike"] = bike2Prefs;
 		bike1Prefs["jumpSetting"] = PlayerPrefs.GetInt("FirstPlayerJump") - 1;
 		bike1Prefs["controls"] = "Z/X and SPACE";
 		bike2Prefs["menuBox"] = playerMenuBox2;
-		bike2Prefs["selectedColor"] = colorSelectionMap[(object) PlayerPrefs.GetString("SecondPlayerColor")];
+		bike2Prefs["selectedColor"] = colorSelectionMap[PlayerPrefs.GetString("SecondPlayerColor")];
 		bike2Prefs["otherBike"] = bike1Prefs;
 		bike2Prefs["jumpSetting"] = PlayerPrefs.GetInt("SecondPlayerJump") - 1;
 		bike2Prefs["controls"] = "Left/Right and Up";
@@ -293,11 +293,11 @@ public class ColorSelection : MonoBehaviour
 		Material lightsMaterial;
 		if (!RuntimeServices.EqualityOperator(bikeSkin1, bike1Prefs["selectedColor"])) {
 			lightWheel = bike1.transform.Find("Light_Wheel_Main_Body_GEO");
-			lightWheel.renderer.material.color = ((Color) GameModerator.colorMap[(object) colorSelection[RuntimeServices.UnboxInt32(bike1Prefs["selectedColor"])]]);
+			lightWheel.renderer.material.color = ((Color) GameModerator.colorMap[colorSelection[RuntimeServices.UnboxInt32(bike1Prefs["selectedColor"])]]);
 			lightWheel.renderer.material.SetTexture("_MainTex", ((Texture) RuntimeServices.Coerce(RuntimeServices.GetSlice(this, "textureMap", new object[] {bike1Prefs["selectedColor"]}), typeof(Texture))));
 			lightWheel.renderer.material.SetTexture("_Illum", ((Texture) RuntimeServices.Coerce(RuntimeServices.GetSlice(this, "luminousTextureMap", new object[] {bike1Prefs["selectedColor"]}), typeof(Texture))));
 			lights = bike1.transform.Find("Light_Wheel_Lights_GEO");
-			lights.renderer.material.SetColor("_Emission", ((Color) GameModerator.colorMap[(object) colorSelection[RuntimeServices.UnboxInt32(bike1Prefs["selectedColor"])]]));
+			lights.renderer.material.SetColor("_Emission", ((Color) GameModerator.colorMap[colorSelection[RuntimeServices.UnboxInt32(bike1Prefs["selectedColor"])]]));
 			lightsMaterial = lights.renderer.material;
 			lights = bike1.transform;
 			lights.renderer.material = lightsMaterial;
@@ -305,11 +305,11 @@ public class ColorSelection : MonoBehaviour
 		}
 		if (twoPlayers && !RuntimeServices.EqualityOperator(bikeSkin2, bike2Prefs["selectedColor"])) {
 			lightWheel = bike2.transform.Find("Light_Wheel_Main_Body_GEO");
-			lightWheel.renderer.material.color = ((Color) GameModerator.colorMap[(object) colorSelection[RuntimeServices.UnboxInt32(bike2Prefs["selectedColor"])]]);
+			lightWheel.renderer.material.color = ((Color) GameModerator.colorMap[colorSelection[RuntimeServices.UnboxInt32(bike2Prefs["selectedColor"])]]);
 			lightWheel.renderer.material.SetTexture("_MainTex", ((Texture) RuntimeServices.Coerce(RuntimeServices.GetSlice(this, "textureMap", new object[] {bike2Prefs["selectedColor"]}), typeof(Texture))));
 			lightWheel.renderer.material.SetTexture("_Illum", ((Texture) RuntimeServices.Coerce(RuntimeServices.GetSlice(this, "luminousTextureMap", new object[] {bike2Prefs["selectedColor"]}), typeof(Texture))));
 			lights = bike2.transform.Find("Light_Wheel_Lights_GEO");
-			lights.renderer.material.SetColor("_Emission", ((Color) GameModerator.colorMap[(object) colorSelection[RuntimeServices.UnboxInt32(bike2Prefs["selectedColor"])]]));
+			lights.renderer.material.SetColor("_Emission", ((Color) GameModerator.colorMap[colorSelection[RuntimeServices.UnboxInt32(bike2Prefs["selectedColor"])]]));
 			lightsMaterial = lights.renderer.material;
 			lights = bike2.transform;
 			lights.renderer.material = lightsMaterial;
@@ -340,11 +340,11 @@ public class ColorSelection : MonoBehaviour
 			GUIContent aiOnButton = null;
 			GUIContent aiOffButton = null;
 			if (aiToggled) {
-				aiOnButton = new GUIContent(((Texture) bikeColorTextures[3][1]), "aiOn");
-				aiOffButton = new GUIContent(((Texture) bikeColorTextures[3][0]), "aiOff");
+				aiOnButton = new GUIContent(bikeColorTextures[3][1], "aiOn");
+				aiOffButton = new GUIContent(bikeColorTextures[3][0], "aiOff");
 			} else {
-				aiOnButton = new GUIContent(((Texture) bikeColorTextures[3][0]), "aiOn");
-				aiOffButton = new GUIContent(((Texture) bikeColorTextures[3][1]), "aiOff");
+				aiOnButton = new GUIContent(bikeColorTextures[3][0], "aiOn");
+				aiOffButton = new GUIContent(bikeColorTextures[3][1], "aiOff");
 			}
 			GUI.skin.label.fontSize = 24;
 			GUI.Label(aiToggleRect, "AI Bots");
@@ -456,13 +456,13 @@ public class ColorSelection : MonoBehaviour
 			}
 			i = i + 1;
 		}
-		GUIContent pinkButton = new GUIContent(((Texture) colorButtons[0]), bikeColorStrings[0]);
-		GUIContent greenButton = new GUIContent(((Texture) colorButtons[1]), bikeColorStrings[1]);
-		GUIContent yellowButton = new GUIContent(((Texture) colorButtons[2]), bikeColorStrings[2]);
-		GUIContent blueButton = new GUIContent(((Texture) colorButtons[3]), bikeColorStrings[3]);
-		GUIContent jumpButtonOne = new GUIContent(((Texture) jumpButtons[0]), "Jump1");
-		GUIContent jumpButtonTwo = new GUIContent(((Texture) jumpButtons[1]), "Jump2");
-		GUIContent jumpButtonThree = new GUIContent(((Texture) jumpButtons[2]), "Jump3");
+		GUIContent pinkButton = new GUIContent(colorButtons[0], bikeColorStrings[0]);
+		GUIContent greenButton = new GUIContent(colorButtons[1], bikeColorStrings[1]);
+		GUIContent yellowButton = new GUIContent(colorButtons[2], bikeColorStrings[2]);
+		GUIContent blueButton = new GUIContent(colorButtons[3], bikeColorStrings[3]);
+		GUIContent jumpButtonOne = new GUIContent(jumpButtons[0], "Jump1");
+		GUIContent jumpButtonTwo = new GUIContent(jumpButtons[1], "Jump2");
+		GUIContent jumpButtonThree = new GUIContent(jumpButtons[2], "Jump3");
 		GUI.BeginGroup(((Rect) bikePrefs["menuBox"]));
 		GUI.skin.label.fontSize = 24;
 		GUI.Label(colorSelectionBox, "Colour");
