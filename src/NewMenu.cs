@@ -135,7 +135,7 @@ public class NewMenu : MonoBehaviour {
 		
 		Debug.Log("Speed: "+selectedSpeedSetting);
 		
-		int completedLevels = PlayerPrefs.GetInt("AttemptsLeft");
+		int attemptsLeft = PlayerPrefs.GetInt("AttemptsLeft");
 		int currentLevel = PlayerPrefs.GetInt("CurrentLevel");
 		
 		if(PlayerPrefs.GetInt("Sounds")!=0) soundsOn = true;
@@ -145,7 +145,7 @@ public class NewMenu : MonoBehaviour {
 		if(PlayerPrefs.GetInt("Music")!=0) musicOn = true;
 		else musicOn = false;
 		
-		if(completedLevels>=0 && currentLevel<=5)
+		if(attemptsLeft>=0 && currentLevel<=5)
 		{
 			canContinue=true;
 		}
@@ -443,7 +443,7 @@ public class NewMenu : MonoBehaviour {
 		GUI.Label(titleLabel, "Credits");
 		GUI.Label(new Rect(halfButtonGap, Screen.height/10 + mainButtonHeight + 4*halfButtonGap, Screen.width, 1), "");
 		
-		Color temp = GUI.skin.box.normal.textColor;
+		Color boxTextColor = GUI.skin.box.normal.textColor;
 		GUI.skin.box.normal.textColor = new Color(0, 2f/3f, 1);
 		GUI.Box(creditsBox, "Produced by Belvavia Games \n" +
 			" \n " +
@@ -459,7 +459,7 @@ public class NewMenu : MonoBehaviour {
 			" \n " +
 			"Thanks to: Unity Technologies, Belvavia Games Inc."
 			);
-		GUI.skin.box.normal.textColor = temp;
+		GUI.skin.box.normal.textColor = boxTextColor;
 		GUI.Label(new Rect(halfButtonGap, Screen.height/5 + 5*mainButtonHeight + 8*halfButtonGap, Screen.width, 1), "");
 		GUI.skin.button.alignment = TextAnchor.LowerCenter;
 		if(GUI.Button(doneButton, new GUIContent("Done", "Button Done"))) {
@@ -490,7 +490,7 @@ public class NewMenu : MonoBehaviour {
 		float textAlpha = textColor.a;
 		Texture2D buttonBackground = GUI.skin.button.normal.background;
 		
-		Color temp = GUI.skin.box.normal.textColor;
+		Color boxTextColor = GUI.skin.box.normal.textColor;
 		GUI.skin.box.normal.textColor = new Color(0, 2f/3f, 1);
 		GUI.Box(text1, "SURVIVAL is the name of the game. " +
 			"Avoid walls while trying to make your opponents crash into them. " +
@@ -571,7 +571,7 @@ public class NewMenu : MonoBehaviour {
 				"Jumping slows you down and you cannot turn while jumping.\n" +
 				"When one player loses, the other player has a few seconds of slow-mo driving where they can execute otherwise difficult tricks. Take advantage of this!");
 		
-		GUI.skin.box.normal.textColor = temp;
+		GUI.skin.box.normal.textColor = boxTextColor;
 		GUI.Label(new Rect(halfButtonGap, Screen.height/5 + 5*mainButtonHeight + 8*halfButtonGap, Screen.width, 1), "");
 		GUI.skin.button.alignment = TextAnchor.LowerCenter;
 		if(GUI.Button(doneButton, new GUIContent("Done", "Button Done"))) {
